@@ -195,7 +195,7 @@ public class GameUI : MonoBehaviour
             AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + path);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "This is my Score: " + Score + " and Time: "+(int)timer + " Download Game https://play.google.com/store/apps/details?id=com.example.roadracer");
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "This is my Score: " + lastScore + " and Time: "+(int)timer + " Download Game https://play.google.com/store/apps/details?id=com.example.roadracer");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "World Cup: Road Racer");
             intentObject.Call<AndroidJavaObject>("setType", ("image/png"));
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -302,13 +302,12 @@ public class GameUI : MonoBehaviour
                 AdsShown = true;
             }
             GameLB.submitScore(Score);
-            // Kept before Score is reset, because Score is static and would otherwise carry into
-            // the next run.
+            // Kept for the share before Score is reset, because Score is static and would otherwise
+            // carry into the next run.
             lastScore = Score;
             TotalScore.SetActive(true);
             TotalScoreLabel.text = Score + " Score/" + (int)timer + " Secs";
             Score = 0;
-            timer = 0;
             ScoreBar.SetActive(false);
             TimeBar.SetActive(false);
             OnScreen.SetActive(false);
