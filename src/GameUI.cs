@@ -160,7 +160,7 @@ public class GameUI : MonoBehaviour
 
     void ShareClick(GameObject g)
     {
-        ShareInent();
+        ShareIntent();
 
     }
 
@@ -177,7 +177,7 @@ public class GameUI : MonoBehaviour
     }
 
 
-    void ShareInent()
+    void ShareIntent()
     {
         // Encodes whatever the texture last received, which is only filled during the crash phase
         // in Update.
