@@ -184,7 +184,7 @@ public class GameUI : MonoBehaviour
         byte[] bytes = tex.EncodeToPNG();
         // The name changes once per second, so two shares within the same second write to the same
         // file.
-        string path = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+        string path = Path.Combine(Application.persistentDataPath, DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
         File.WriteAllBytes(path,bytes);
         // The Android intent classes exist only on a device, so the editor just writes the file.
         if (!Application.isEditor)
@@ -197,7 +197,7 @@ public class GameUI : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "This is my Score: " + lastScore + " and Time: "+(int)timer + " Download Game https://play.google.com/store/apps/details?id=com.example.roadracer");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "World Cup: Road Racer");
-            intentObject.Call<AndroidJavaObject>("setType", ("image/png"));
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
             currentActivity.Call("startActivity", intentObject);
